@@ -401,9 +401,9 @@ namespace APE.presentation
             data.SetFileDropList(files);
 
             MemoryStream memo = new MemoryStream();
-            // "Preferred Dropeffect" carries a single byte with the DragDropEffects value (Copy 1,
-            // Move 2), so a shell paste knows whether to copy or move.
-            memo.WriteByte(copy == true ? (byte)DragDropEffects.Copy : (byte)DragDropEffects.Move);
+            // "Preferred Dropeffect" carries a four-byte DWORD with the DragDropEffects value (Copy
+            // 1, Move 2), so a shell paste knows whether to copy or move.
+            memo.Write(BitConverter.GetBytes(copy == true ? (int)DragDropEffects.Copy : (int)DragDropEffects.Move), 0, 4);
             data.SetData("Preferred Dropeffect", memo);
 
             Clipboard.SetDataObject(data);
