@@ -34,7 +34,7 @@ namespace APE.model
         #region public methods
         public bool isEmpty()
         {
-            return !(nodes != null);
+            return nodes == null || nodes.Count == 0;
         }
 
         public void clear()

@@ -74,7 +74,11 @@ namespace APE.model
 
                     }
                 }
-                // One entry is added per path segment. For "C:\Users\" that gives Root, C:, Users.
+                // A segment that matches no child ends the walk at the deepest folder found.
+                if (temp == nodesOnPath[nodesOnPath.Count - 1])
+                    break;
+                // One entry is added per matched path segment. For "C:\Users\" that gives Root,
+                // C:, Users.
                 nodesOnPath.Add(temp);
             }
 
