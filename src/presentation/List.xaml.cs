@@ -28,7 +28,7 @@ namespace APE.presentation
 
         public class PasteEventArgs : RoutedEventArgs
         {
-            AbstractNode h;
+            AbstractNode destinationNode;
             /// <summary>
             /// Stays null unless a Paste handler fills it in.
             /// </summary>
@@ -36,12 +36,12 @@ namespace APE.presentation
             {
                 get
                 {
-                    return h;
+                    return destinationNode;
                 }
 
                 set
                 {
-                    h = value;
+                    destinationNode = value;
                 }
             }
 
